@@ -13,6 +13,9 @@ namespace KGnApparWCF
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class KGnApparService : IKGnApparWCF
     {
+        public const string NotLoggedIn = "La sesion no ha ingresado: llame primero ProgramLogin";
+        public const string EmptyLogin = "Datos de ingreso vacios";
+
         private object[] login;
         private readonly List<string> providers = new List<string>();
 
@@ -37,7 +40,7 @@ namespace KGnApparWCF
         {
             Console.WriteLine(name + "(" + string.Join(", ", args.Select(Show)) + ")");
             if (login == null)
-                throw new FaultException("La sesion no ha ingresado: llame primero ProgramLogin");
+                throw new FaultException(NotLoggedIn);
             if (ProviderName != null && !providers.Contains(ProviderName))
                 providers.Add(ProviderName);
         }
@@ -55,7 +58,7 @@ namespace KGnApparWCF
             pDataOUT = pDataIN;
             if (pDataIN == null || pDataIN.Length == 0)
             {
-                pStError = "Datos de ingreso vacios";
+                pStError = EmptyLogin;
                 return 1;
             }
             login = pDataIN;

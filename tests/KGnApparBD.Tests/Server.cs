@@ -3,6 +3,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using KGnApparWCF;
+using Xunit;
+
+// Mono's configuration reader, which every ServiceHost and ChannelFactory goes through, is not
+// safe across threads, so the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace KGnApparBD.Tests
 {
@@ -20,6 +25,29 @@ namespace KGnApparBD.Tests
             BaseAddress = "net.tcp://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             host = KGnApparService.Open(BaseAddress + "/" + Service);
+        }
+
+        /// <summary>Stops the host and opens a new one on the same address: every session is lost.</summary>
+        public void Restart()
+        {
+            host.Abort();
+            host = KGnApparService.Open(BaseAddress + "/" + Service);
+        }
+
+        /// <summary>A new KGnAppar joined to this server and logged in with the given data.</summary>
+        public KGnAppar Connect(params object[] login)
+        {
+            return Login(new KGnAppar(), login);
+        }
+
+        /// <summary>Joins appar to this server again and logs in, as a user does after a lost session.</summary>
+        public KGnAppar Login(KGnAppar appar, params object[] login)
+        {
+            appar.Set_Appserver(BaseAddress, Service);
+            object dataOut;
+            string error;
+            appar.ProgramLogin(login, out dataOut, out error);
+            return appar;
         }
 
         public void Dispose()
