@@ -84,24 +84,27 @@ namespace KGnApparBD
             {
                 throw new COMException(e.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationObjectFaultedException)
             {
-                // A CommunicationException can leave the session channel faulted, so a new channel
-                // and login are needed before the single retry. If the retry fails too, its
+                // The session channel was already faulted, so the delta was never sent: a new
+                // channel and login are needed before the single retry. If the retry fails too, its
                 // exception reaches the caller without being wrapped.
                 InicializaServer();
-                // The update is sent again after reconnecting, so the delta can be applied twice
-                // if the first attempt reached the server before the connection failed.
                 object x_ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
 
                 return x_ret == null ? System.DBNull.Value : x_ret;
             }
-            catch (TimeoutException)
+            catch (CommunicationException e)
+            {
+                // The delta may have been applied before the connection failed, so it is not sent
+                // again: the session is rebuilt for the next call and the caller is told.
+                InicializaServer();
+                throw new COMException(e.GetType().FullName + Message);
+            }
+            catch (TimeoutException e)
             {
                 InicializaServer();
-                object x_ret = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-
-                return x_ret == null ? System.DBNull.Value : x_ret;
+                throw new COMException(e.GetType().FullName + Message);
             }
             catch (Exception e)
             {
@@ -189,8 +192,8 @@ namespace KGnApparBD
             }
             catch (TimeoutException e)
             {
-                // Unlike ApplyUpdates and GetRecords, a timeout is not retried here. The caller
-                // gets the session-expired message.
+                // Unlike GetRecords, a timeout is not retried here. The caller gets the
+                // session-expired message.
                 throw new COMException(e.GetType().FullName + Message);
             }
             catch (Exception e)
@@ -307,6 +310,11 @@ namespace KGnApparBD
 
             #region LLamado desde KactusDiscovey
 
+            // The channel being replaced is aborted, not closed: after a lost connection it can no
+            // longer close its session.
+            if (this.com != null)
+                ((System.ServiceModel.IClientChannel)this.com).Abort();
+
             // The service contract requires a session, so replacing the channel drops any server
             // state tied to the earlier login. That state is only restored because
             // InicializaServer calls ProgramLogin again.
@@ -323,8 +331,8 @@ namespace KGnApparBD
         #region IDisposable Members
 
         /// <summary>
-        /// Only the current channel is closed. Channels replaced by earlier Set_Appserver calls are
-        /// not closed here.
+        /// Only the current channel is closed. Channels replaced by earlier Set_Appserver calls were
+        /// aborted there.
         /// </summary>
         public void Dispose()
         {
@@ -568,12 +576,11 @@ namespace KGnApparBD
             {
                 throw new COMException(e.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationObjectFaultedException)
             {
                 // The input is cast again because the cast in the try block is out of scope in
-                // this handler. The statement is run a second time after a reconnect, so it can
-                // take effect twice if the first attempt reached the server before the connection
-                // failed.
+                // this handler. The session channel was already faulted, so the statement was
+                // never sent and is run once on the new channel.
                 InicializaServer();
                 object[] x_dataIN = (object[])pDataIN;
                 object[] x_dataOUT;
@@ -581,14 +588,17 @@ namespace KGnApparBD
                 pDataOUT = x_dataOUT;
                 return x_auxRETU;
             }
-             catch (TimeoutException)
+            catch (CommunicationException e)
+            {
+                // The statement may have run before the connection failed, so it is not run
+                // again: the session is rebuilt for the next call and the caller is told.
+                InicializaServer();
+                throw new COMException(e.GetType().FullName + "  " + Message);
+            }
+             catch (TimeoutException e)
             {
                 InicializaServer();
-                object[] x_dataIN = (object[])pDataIN;
-                object[] x_dataOUT;
-                int x_auxRETU = (int)com.EjecutarSQL(x_dataIN, out x_dataOUT, out pStError);
-                pDataOUT = x_dataOUT;
-                return x_auxRETU;
+                throw new COMException(e.GetType().FullName + "  " + Message);
             }
             catch (Exception e)
             {

@@ -15,18 +15,28 @@ namespace KGnApparBD.Tests
         public void Dispose() { server.Dispose(); }
 
         [Fact]
-        public void RecordsUpdatesAndSqlReconnectAndRetry()
+        public void RecordsReconnectAndRetry()
         {
             var appar = server.Connect("ana", "secreto");
             int count;
-            object param = 5, ownerData = null, dataOut;
-            string error;
+            object param = 5, ownerData = null;
 
             server.Restart();
             Assert.Equal("5", appar.AS_GetRecords("dspEmpleados", -1, out count, 0, "", ref param, ref ownerData));
-            server.Restart();
-            Assert.Equal(DBNull.Value, appar.AS_ApplyUpdates("dspEmpleados", new byte[] { 1 }, -1, out count, ref ownerData));
-            server.Restart();
+        }
+
+        [Fact]
+        public void UpdatesAndSqlCutOffAfterTheServerRanThemReconnectWithoutSendingThemAgain()
+        {
+            var appar = server.Connect("ana", "secreto");
+            int count;
+            object ownerData = null, dataOut;
+            string error;
+
+            Assert.Equal(1, Server.DropFirst("AS_ApplyUpdates", () => Assert.Contains(Expired,
+                Assert.Throws<COMException>(() => appar.AS_ApplyUpdates("dspEmpleados", new byte[] { 1 }, -1, out count, ref ownerData)).Message)));
+            Assert.Equal(1, Server.DropFirst("EjecutarSQL", () => Assert.Contains(Expired,
+                Assert.Throws<COMException>(() => appar.EjecutarSQL(new object[] { "UPDATE" }, out dataOut, out error)).Message)));
             Assert.Equal(1, appar.EjecutarSQL(new object[] { "SELECT 1" }, out dataOut, out error));
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
@@ -53,6 +54,35 @@ namespace KGnApparBD.Tests
         public void Dispose()
         {
             host.Abort();
+        }
+
+        /// <summary>
+        /// Runs action with the stand-in's printed calls watched: the first call named call is run
+        /// on the server, but its session is dropped before the reply. Returns how many such calls
+        /// the server ran.
+        /// </summary>
+        public static int DropFirst(string call, Action action)
+        {
+            var watcher = new DroppingWriter(call + "(");
+            var output = Console.Out;
+            Console.SetOut(watcher);
+            try { action(); }
+            finally { Console.SetOut(output); }
+            return watcher.Runs;
+        }
+
+        private sealed class DroppingWriter : StringWriter
+        {
+            private readonly string call;
+            public int Runs;
+
+            public DroppingWriter(string call) { this.call = call; }
+
+            public override void WriteLine(string value)
+            {
+                if (value.StartsWith(call) && Runs++ == 0)
+                    OperationContext.Current.Channel.Abort();
+            }
         }
     }
 }
