@@ -367,7 +367,7 @@ namespace KGnApparBD
                 // as a COMException.
                 object[] x_dataIN = (object[])p_data_in;
                 object[] x_dataOUT;
-                int x_auxRETU = (int)com.ProgramLogin(x_dataIN, out x_dataOUT, out p_txtError);
+                int x_auxRETU = com.ProgramLogin(x_dataIN, out x_dataOUT, out p_txtError);
                 p_data_out = x_dataOUT;
                 return x_auxRETU;
             }
@@ -410,7 +410,7 @@ namespace KGnApparBD
             try
             {
                 object[] x_dataOUT;
-                int x_auxRETU = (int)com.Generic(x_dataIN, out x_dataOUT);
+                int x_auxRETU = com.Generic(x_dataIN, out x_dataOUT);
                 pDataOUT = x_dataOUT;
                 return x_auxRETU;
             }
@@ -438,7 +438,7 @@ namespace KGnApparBD
         {
             try
             {
-                return (DateTime)com.BuscarFechaServidor();
+                return com.BuscarFechaServidor();
             }
             catch (FaultException e)
             {
@@ -514,8 +514,7 @@ namespace KGnApparBD
             try
             {
                 object[] x_Prog = (object[])pDataIN;
-                int x_retu = (int)com.GenerarRMT(x_Prog);
-                return x_retu;
+                return com.GenerarRMT(x_Prog);
             }
             catch (FaultException e)
             {
@@ -568,7 +567,7 @@ namespace KGnApparBD
             {
                 object[] x_dataIN = (object[])pDataIN;
                 object[] x_dataOUT;
-                int x_auxRETU = (int)com.EjecutarSQL(x_dataIN, out x_dataOUT, out pStError);
+                int x_auxRETU = com.EjecutarSQL(x_dataIN, out x_dataOUT, out pStError);
                 pDataOUT = x_dataOUT;
                 return x_auxRETU;
             }
@@ -584,7 +583,7 @@ namespace KGnApparBD
                 InicializaServer();
                 object[] x_dataIN = (object[])pDataIN;
                 object[] x_dataOUT;
-                int x_auxRETU = (int)com.EjecutarSQL(x_dataIN, out x_dataOUT, out pStError);
+                int x_auxRETU = com.EjecutarSQL(x_dataIN, out x_dataOUT, out pStError);
                 pDataOUT = x_dataOUT;
                 return x_auxRETU;
             }
