@@ -121,7 +121,7 @@ namespace KGnApparBD
             object[] x_Params;
             // A scalar is wrapped as a single-element array because the service contract takes
             // object[]. For example, Params = 5 becomes [5].
-            if (Params is object[] && !(Params is System.DBNull))
+            if (Params is object[])
                 x_Params = (object[])Params;
             else
             {
