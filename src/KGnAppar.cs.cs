@@ -513,8 +513,8 @@ namespace KGnApparBD
         {
             try
             {
-                object[] x_Prog = (object[])pDataIN;
-                return com.GenerarRMT(x_Prog);
+                object[] x_dataIN = (object[])pDataIN;
+                return com.GenerarRMT(x_dataIN);
             }
             catch (FaultException e)
             {
